@@ -62,8 +62,6 @@ public class RewardController : MonoBehaviour
 //===================================================== Handlers
     private void OnFlyingBoxClicked(RewardType rewardType)
  	{
-		 // The gift table has no Potions entry, so a potion gift reads a value left over from the
-		 // last video payout, or throws KeyNotFoundException if no video has paid yet.
 		 m_RewardSetter.SetFreeRewards(_rewardDict);
 	 	GiveReward(AdPlacement.Fairy, rewardType);
 		 ShowReward(rewardType);
@@ -165,6 +163,7 @@ public class RewardSetter
 	int giftGoldBarReward = 5;
 	int giftSpinReward = 1;
 	int giftBuckReward = 2;
+	int giftPotionReward = 1;
 
 	public void SetVideoRewards(IDictionary<RewardType, int> data)
 	{
@@ -180,6 +179,7 @@ public class RewardSetter
 		data[RewardType.Coins] = giftCoinReward;
 		data[RewardType.Bucks] = giftBuckReward;
 		data[RewardType.SpinTokens] = giftSpinReward;
+		data[RewardType.Potions] = giftPotionReward;
 		data[RewardType.GoldBars] = giftGoldBarReward;
 	}
 }

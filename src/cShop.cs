@@ -196,7 +196,7 @@ public static class cShop
                             refs.coinsTabs[i].isSaleEnabled = true;
                             refs.coinsTabs[i].buyBtnValues.isSale = true;
                         }
-                        for (int i = 0; i <= Mathf.CeilToInt((float)(refs.bucksTabs.Length / 2)); i++)
+                        for (int i = 0; i < Mathf.CeilToInt((float)(refs.bucksTabs.Length / 2)); i++)
                         {
                             refs.bucksTabs[i].isSaleEnabled = true;
                             refs.bucksTabs[i].buyBtnValues.isSale = true;
@@ -206,12 +206,12 @@ public static class cShop
                             refs.potionsTabs[i].isSaleEnabled = true;
                             refs.potionsTabs[i].buyBtnValues.isSale = true;
                         }
-                        for (int i = 0; i <= Mathf.CeilToInt((float)(refs.TokensTabs.Length / 2)); i++)
+                        for (int i = 0; i < Mathf.CeilToInt((float)(refs.TokensTabs.Length / 2)); i++)
                         {
                             refs.TokensTabs[i].isSaleEnabled = true;
                             refs.TokensTabs[i].buyBtnValues.isSale = true;
                         }
-                        for (int i = 0; i <= Mathf.CeilToInt((float)(refs.goldBarsTabs.Length / 2)); i++)
+                        for (int i = 0; i < Mathf.CeilToInt((float)(refs.goldBarsTabs.Length / 2)); i++)
                         {
                             refs.goldBarsTabs[i].isSaleEnabled = true;
                             refs.goldBarsTabs[i].buyBtnValues.isSale = true;

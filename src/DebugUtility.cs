@@ -1,0 +1,10 @@
+namespace DebugUtility
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			UnityEngine.Debug.Log(message);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What the FB UI shows.
+/// </summary>
+public enum FBView
+{
+	leaderboardView,
+	inviteView
+}

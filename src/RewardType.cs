@@ -1,0 +1,8 @@
+public enum RewardType
+{
+	Coins,
+	Bucks,
+	GoldBars,
+	SpinTokens,
+	Potions
+}

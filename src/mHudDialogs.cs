@@ -1,0 +1,8 @@
+public class mHudDialogs
+{
+	public enum DialogId
+	{
+		none,
+		intantKarmaDialog
+	}
+}
