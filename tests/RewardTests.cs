@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -111,7 +112,8 @@ public class RewardTests
 		cMasterPrefs.Instance.ShowCrossPromoAds = true;
 		World.Boot();
 		Tapdaq.hasInterstitialsAvailableForOrientation("portrait");
-		Assert.Single(World.Log.Split("Tapdaq: interstitial shown"), part => part.Contains("DidDisplayInterstitial"));
+		Assert.Single(Regex.Matches(World.Log, "Tapdaq: interstitial shown"));
+		Assert.Contains("DidDisplayInterstitial", World.Log);
 
 		Tapdaq.didClickInterstitial();
 		Assert.True(cMasterPrefs.Instance.GiveTapdaqReward);

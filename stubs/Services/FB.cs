@@ -7,14 +7,12 @@ public delegate void FacebookDelegate(FBResult result);
 
 public enum HttpMethod
 {
-	GET,
-	POST
+	GET
 }
 
 public class FBResult
 {
 	public string Text;
-	public string Error;
 }
 
 public class FBAppRequest

@@ -50,6 +50,7 @@ public class GameServer
 		while (listener.IsListening)
 		{
 			HttpListenerContext context = listener.GetContext();
+			Console.WriteLine("Game server: " + context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath);
 			NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
 			string body;
 			lock (users)

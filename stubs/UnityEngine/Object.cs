@@ -46,22 +46,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The first enabled component of the type on an active object, as the engine finds it.
+		/// The first component of the type on an active object.
 		/// </summary>
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject go in Engine.objects)
 			{
-				if (go.activeInHierarchy)
+				Component component = go.GetComponent(type);
+				if (go.activeInHierarchy && component != null)
 				{
-					foreach (Component component in go.components)
-					{
-						Behaviour behaviour = component as Behaviour;
-						if (type.IsInstanceOfType(component) && (behaviour == null || behaviour.enabled))
-						{
-							return component;
-						}
-					}
+					return component;
 				}
 			}
 			return null;
