@@ -76,7 +76,7 @@ public class GameServer
 
 	List<Dictionary<string, object>> Leaderboard()
 	{
-		return users.OrderByDescending(user => int.Parse(user.Value["score"] ?? "0")).Select(user => new Dictionary<string, object> { { "fb_id", user.Key }, { "name", user.Value["fb_username"] }, { "score", int.Parse(user.Value["score"] ?? "0") } }).ToList();
+		return users.Select(user => new Dictionary<string, object> { { "fb_id", user.Key }, { "name", user.Value["fb_username"] }, { "score", int.Parse(user.Value["score"] ?? "0") } }).OrderByDescending(player => (int)player["score"]).ToList();
 	}
 
 	string Answer(string path, NameValueCollection form)
