@@ -20,6 +20,7 @@ public static class cFBStateManager
 	/// </summary>
 	public static void CreateUserOnServer()
 	{
+		cMasterPrefs.Instance.UserFbId = fbId;
 		SaveStateOnServer(0);
 	}
 

@@ -20,7 +20,7 @@ public class cHudDialogs : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the message dialog with that text and title.
+	/// Shows the message dialog with that text and title in the waiter's place.
 	/// </summary>
 	public static void ShowFBErrorDialog(string text, string title)
 	{
@@ -30,6 +30,7 @@ public class cHudDialogs : MonoBehaviour
 			dialogs.messageTitle.text = title;
 			dialogs.messageText.text = text;
 			NGUITools.SetActive(dialogs.messageDialog, true);
+			NGUITools.SetActive(dialogs.waiter, false);
 		}
 	}
 

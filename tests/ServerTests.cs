@@ -99,6 +99,7 @@ public class ServerTests
 		World.Run();
 		Assert.Equal("0", World.server.users["u1"]["score"]);
 		Assert.Equal("Ann", World.server.users["u1"]["fb_username"]);
+		Assert.Equal("u1", cMasterPrefs.Instance.UserFbId);
 
 		AddUser("u1", "50", "{\"Coins\":99,\"XP\":50}", 7);
 		cMasterPrefs.Instance.XP = 10;

@@ -151,19 +151,21 @@ public class ShopTests
 		cShop.Buy300Coins(true);
 		Assert.Contains("Bank IAP Try {\"product\":\"" + cShop.productIds[5] + "\"}", World.Log);
 		Assert.Equal(3.99f, cShop.currentItemPrice);
-		Assert.True(dialogs.waiter.activeSelf);
 		Assert.Contains("Bank IAP Failed", World.Log);
 		Assert.Equal("Error!", dialogs.messageTitle.text);
+		Assert.False(dialogs.waiter.activeSelf);
 
 		MSShopManager.purchaseFailedListeners(new MSShopTranResult { errorCode = 3 });
 		Assert.Equal("Google Sign-In", dialogs.messageTitle.text);
 
+		cHudDialogs.EnableWaiter();
 		MSShopManager.purchaseCanceledListeners();
 		Assert.False(dialogs.waiter.activeSelf);
 
 		Application.internetReachability = NetworkReachability.NotReachable;
 		cShop.Buy10Bucks();
 		Assert.Equal("Network Error", dialogs.messageTitle.text);
+		Assert.False(dialogs.waiter.activeSelf);
 	}
 
 	[Theory]

@@ -27,6 +27,7 @@ static class World
 		Engine.scenes = Enum.GetNames(typeof(Scenes));
 		Engine.sceneBuilder = Program.BuildScene;
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "coinpusher-tests");
+		Directory.CreateDirectory(Application.persistentDataPath);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Environment.SetEnvironmentVariable(WWW.BaseUrlSetting, serverUrl);
 		Debug.isDebugBuild = false;
