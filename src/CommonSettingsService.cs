@@ -38,14 +38,14 @@ public class CommonSettingsService : MonoBehaviour
 		{
 			if(timeElapsed < TIME_OUT)
 			{
-				timeElapsed++;
+				timeElapsed += Time.deltaTime * 1000f;
 				yield return 0;
 			}
 			else
 			{
 				Debug.LogError("ERROR!! Sale settings call timed out");
 				isTimedOut = true;
-				yield break;
+				break;
 			}
 		}
 		

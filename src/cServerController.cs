@@ -19,7 +19,10 @@ public class cServerController : Singleton<cServerController>
 	private const float TIME_OUT_SET_IADATA = 10000f;
 	private const float TIME_OUT_ERROR_LOG = 10000f;
 	
-	private WWW currentRequest;
+	/// <summary>
+	/// Each request still waited for, with the time (in seconds) at which it times out.
+	/// </summary>
+	private Dictionary<WWW, float> currentRequests = new Dictionary<WWW, float>();
 	private float startTime = 0f;
 	private float timeOutTime = 0f;
 	private float startTimeErroLog = 0f;
@@ -43,13 +46,13 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator GetXp(WWW www)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			GetXpCallbackSuccess(www);
@@ -76,13 +79,13 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator GetState(WWW www)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			GetServerStateCallbackSuccess(www);
@@ -124,14 +127,14 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator SetState(WWW www, int queryType)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		isSetServerStateInProgress = false;
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
-		isSetServerStateInProgress = false;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			SetServerStateCallbackSuccess(www, queryType);
@@ -199,14 +202,14 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator SetData(WWW www)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
 		
-		if(this.currentRequest == null)
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			SetIAPDataCallbackSuccess(www);
@@ -219,11 +222,11 @@ public class cServerController : Singleton<cServerController>
 	
 	private void Update()
 	{
-		if(this.currentRequest != null)
+		foreach(WWW request in new List<WWW>(this.currentRequests.Keys))
 		{
-			if(!(this.currentRequest.isDone || Time.time - this.startTime <= this.timeOutTime))
+			if(!(request.isDone || Time.time <= this.currentRequests[request]))
 			{
-				this.currentRequest = null;
+				this.currentRequests.Remove(request);
 			}
 		}
 	}
@@ -481,14 +484,14 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator SetDeviceToken(WWW www, string deviceToken)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		isSetDeviceTokenInProgress = false;
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
-		isSetDeviceTokenInProgress = false;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			SetDeviceTokenCallbackSuccess(www, deviceToken);
@@ -575,14 +578,14 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator VerifyIAPReceipt(WWW www, MSIAPDetail iapDetail)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		isIAPVerficationInProgress = false;
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
-		isIAPVerficationInProgress = false;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			IAPVerifyCallbackSuccess(www, iapDetail);
@@ -673,14 +676,14 @@ public class cServerController : Singleton<cServerController>
 	
 	private IEnumerator SubmitIAPReceipt(WWW www, MSIAPDetail iapDetail)
 	{
-		this.currentRequest = www;
+		this.currentRequests[www] = this.startTime + this.timeOutTime / 1000f;
 		yield return www;
-		if(this.currentRequest == null)
+		isIAPSubmissionInProgress = false;
+		if(!this.currentRequests.ContainsKey(www))
 		{
 			yield break;
 		}
-		this.currentRequest = null;
-		isIAPSubmissionInProgress = false;
+		this.currentRequests.Remove(www);
 		if(www.error == null)
 		{
 			IAPSubmissionCallbackSuccess(www, iapDetail);
@@ -752,7 +755,7 @@ public class cServerController : Singleton<cServerController>
 		
 		while(!request.isDone)
 		{
-			if(Time.time - this.startTime < timeOutTime)
+			if((Time.time - this.startTime) * 1000f < timeOutTime)
 			{
 				yield return 0;
 			}
@@ -766,16 +769,23 @@ public class cServerController : Singleton<cServerController>
 		
 		if(!isTimedOut && request.error == null)
 		{
-			Dictionary<string, object> ResponseDict = JsonConvert.DeserializeObject<Dictionary<string, object>>(request.text);
-			string status = cUtils.GetString(ResponseDict, "status");
-			string error = cUtils.GetString(ResponseDict, "error");
-			if(status.Equals("S1") && string.IsNullOrEmpty(error))
+			try
 			{
-				GetLBSuccess(ResponseDict);
+				Dictionary<string, object> ResponseDict = JsonConvert.DeserializeObject<Dictionary<string, object>>(request.text);
+				string status = cUtils.GetString(ResponseDict, "status");
+				string error = cUtils.GetString(ResponseDict, "error");
+				if(status.Equals("S1") && string.IsNullOrEmpty(error))
+				{
+					GetLBSuccess(ResponseDict);
+				}
+				else
+				{
+					GetLBFailed(error);
+				}
 			}
-			else
+			catch(Exception e)
 			{
-				GetLBFailed(error);
+				GetLBFailed(e.Message);
 			}
 		}
 		else

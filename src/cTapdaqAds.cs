@@ -10,8 +10,7 @@ public class cTapdaqAds : MonoBehaviour
 {
 	float timeElapsed;
 	/// <summary>
-	/// Counted in frames, not milliseconds: each loop pass waits one frame and adds 1, so at 60 fps
-	/// the limit is about 333 seconds.
+	/// In milliseconds: each loop pass waits one frame and adds that frame's time.
 	/// </summary>
 	private const float TIME_OUT = 20000f;
 
@@ -160,20 +159,18 @@ public class cTapdaqAds : MonoBehaviour
 	IEnumerator ExecuteRequest(WWW request)
 	{
 		bool isTimedOut = false;
-		// The timeout branch ends the coroutine with yield break, so isTimedOut is never true when
-		// the code below runs.
 		while(!request.isDone)
 		{
 			if(timeElapsed < TIME_OUT)
 			{
-				timeElapsed++;
+				timeElapsed += Time.deltaTime * 1000f;
 				yield return 0;
 			}
 			else
 			{
 				Debug.LogError("ERROR!! TAPDAQ settings call timed out");
 				isTimedOut = true;
-				yield break;
+				break;
 			}
 		}
 

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -135,8 +137,10 @@ public class ServerTests
 		World.Make<cLoadingView>();
 		AddUser("u1", "5", "{\"Dollars\":12}");
 		server.GetServerState("u1");
+		server.SetDeviceTokenToServer("token-1", "1.0.0", "u1", "Google", "");
 		World.Run();
 		Assert.Equal(12, cMasterPrefs.Instance.Dollars);
+		Assert.Equal("token-1", cMasterPrefs.Instance.OldUserDeviceToken);
 		Assert.Null(Object.FindObjectOfType(typeof(cLoadingView)));
 
 		AddUser("u1", "5", string.Empty);
@@ -177,6 +181,21 @@ public class ServerTests
 		AssertReported("Server error on user creation error : E11 =status: S3");
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("Internal server error occurred while saving your state. Try again later.", dialogs.messageText.text);
+
+		FB.IsLoggedIn = true;
+		TcpListener silent = World.ServerSilent();
+		server.SetCurrentStateOnServer("u1", "Ann", "", 1, "Ann", 3);
+		for (float end = Time.time + 11; Time.time < end; Thread.Sleep(20))
+		{
+			Engine.Frame();
+		}
+		silent.Stop();
+		World.Run();
+		System.Environment.SetEnvironmentVariable(WWW.BaseUrlSetting, World.serverUrl);
+		cMasterPrefs.Instance.XP = 41;
+		server.SetCurrentStateOnServer("u1", "Ann", "", 1, "Ann", 3);
+		World.Run();
+		Assert.Equal("41", World.server.users["u1"]["xp"]);
 	}
 
 	[Fact]

@@ -14,7 +14,7 @@ using UnityEngine;
 static class World
 {
 	public static readonly GameServer server = new GameServer();
-	static readonly string serverUrl = server.Start();
+	public static readonly string serverUrl = server.Start();
 	static readonly string[] builtInUrls = { gConstants.BASE_URL, gConstants.SERVER_URL_USER, gConstants.SERVER_URL_IAP, gConstants.SERVER_URL_IAP_SUBMISSION, gConstants.SEND_DEVICE_TOKEN_URL };
 	static StringWriter log;
 
@@ -62,10 +62,18 @@ static class World
 	/// </summary>
 	public static void ServerDown()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		Environment.SetEnvironmentVariable(WWW.BaseUrlSetting, "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port);
-		probe.Stop();
+		ServerSilent().Stop();
+	}
+
+	/// <summary>
+	/// Sends every request to a loopback port that takes it and never answers; Stop makes it fail.
+	/// </summary>
+	public static TcpListener ServerSilent()
+	{
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		Environment.SetEnvironmentVariable(WWW.BaseUrlSetting, "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
+		return silent;
 	}
 
 	/// <summary>
