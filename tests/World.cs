@@ -52,9 +52,12 @@ static class World
 		Console.SetOut(log);
 	}
 
+	/// <summary>
+	/// The captured log; the server stand-in writes from its own thread, under Console.Out's lock.
+	/// </summary>
 	public static string Log
 	{
-		get { return log.ToString(); }
+		get { lock (Console.Out) { return log.ToString(); } }
 	}
 
 	/// <summary>
