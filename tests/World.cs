@@ -45,8 +45,11 @@ static class World
 		FB.IsLoggedIn = false;
 		FB.friends.Clear();
 		FB.appRequests.Clear();
-		server.users.Clear();
-		server.purchases.Clear();
+		lock (server.users)
+		{
+			server.users.Clear();
+			server.purchases.Clear();
+		}
 		server.confirmReceipts = false;
 		log = new StringWriter();
 		Console.SetOut(log);
