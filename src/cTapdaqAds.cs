@@ -15,10 +15,10 @@ public class cTapdaqAds : MonoBehaviour
 	private const float TIME_OUT = 20000f;
 
 	private const string LIVE_OPS_KEY = "live_ops";
-	private const string CAMPAIN_IS_ACTIVE_KEY = "campaign_is_active";
+	private const string CAMPAIGN_IS_ACTIVE_KEY = "campaign_is_active";
 	private const string PROMO_TYPE_KEY = "promo_type";
 	private const string TAPDAQ_APP_ID_KEY = "tap_daq_app_id";
-	private const string TAPQAD_CLIENT_KEY = "tap_daq_client_key";
+	private const string TAPDAQ_CLIENT_KEY = "tap_daq_client_key";
 	private const string FREQUENCY_KEY = "frequency";
 	private const string INTERVAL_KEY = "interval";
 
@@ -222,10 +222,10 @@ public class cTapdaqAds : MonoBehaviour
 	
 	void ParsekeyDictionary (Dictionary<string,object> keyDic)
 	{
-		if (keyDic.ContainsKey (CAMPAIN_IS_ACTIVE_KEY)) {
+		if (keyDic.ContainsKey (CAMPAIGN_IS_ACTIVE_KEY)) {
 			// The server sends the flag as a number; 0 gives false and any other integer gives
 			// true.
-			cMasterPrefs.Instance.ShowCrossPromoAds = System.Convert.ToBoolean (System.Convert.ToInt32 (keyDic [CAMPAIN_IS_ACTIVE_KEY]));
+			cMasterPrefs.Instance.ShowCrossPromoAds = System.Convert.ToBoolean (System.Convert.ToInt32 (keyDic [CAMPAIGN_IS_ACTIVE_KEY]));
 		}
 		if (keyDic.ContainsKey (PROMO_TYPE_KEY)) {
 			cMasterPrefs.Instance.CrossPromoType = System.Convert.ToString (keyDic [PROMO_TYPE_KEY]);
@@ -235,8 +235,8 @@ public class cTapdaqAds : MonoBehaviour
 			cMasterPrefs.Instance.TapdaqiOSAppID = System.Convert.ToString (keyDic [TAPDAQ_APP_ID_KEY]);
 		}
 
-		if (keyDic.ContainsKey (TAPQAD_CLIENT_KEY)) {
-			cMasterPrefs.Instance.TapdaqiOSClientKey = System.Convert.ToString (keyDic [TAPQAD_CLIENT_KEY]);
+		if (keyDic.ContainsKey (TAPDAQ_CLIENT_KEY)) {
+			cMasterPrefs.Instance.TapdaqiOSClientKey = System.Convert.ToString (keyDic [TAPDAQ_CLIENT_KEY]);
 		}
 
 		if (keyDic.ContainsKey (FREQUENCY_KEY)) {
