@@ -74,13 +74,9 @@ public class mFBFriend
 				// Each nested part is turned back into text and parsed again as a dictionary or
 				// list; a "scores" entry without "data" throws.
 				Dictionary<string, System.Object> scoresDict = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, System.Object>> (friendDict ["scores"].ToString ());
-				List<System.Object> dataArray = new List<System.Object> ();
-				dataArray = Newtonsoft.Json.JsonConvert.DeserializeObject<List<System.Object>> (scoresDict ["data"].ToString ());
-				int cntr = 0;
+				List<System.Object> dataArray = Newtonsoft.Json.JsonConvert.DeserializeObject<List<System.Object>> (scoresDict ["data"].ToString ());
 				foreach (System.Object obj in dataArray) {
-					// cntr advances in step with the loop, so dataArray[cntr] is the same item as
-					// obj.
-					Dictionary<string, System.Object> dataDict = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, System.Object>> (dataArray [cntr].ToString ());
+					Dictionary<string, System.Object> dataDict = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, System.Object>> (obj.ToString ());
 					if (dataDict != null && dataDict.ContainsKey ("application")) {
 						Dictionary<string, System.Object> appDict = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, System.Object>> (dataDict ["application"].ToString ());
 						if (appDict.ContainsKey ("id")) {
@@ -94,7 +90,6 @@ public class mFBFriend
 							}
 						}
 					}
-					cntr++;
 				}
 			}
 			if (friendDict.ContainsKey ("picture")) {
