@@ -32,15 +32,13 @@ public class cServerController : Singleton<cServerController>
 	
 	public void GetServerXp(string userId)
 	{
+		if(cFBStateManager.IsUserLoggedIn())
 		{
-			if(cFBStateManager.IsUserLoggedIn())
-			{
-				string url = gConstants.SERVER_URL_USER + "get_xp/" + userId + this.GET_RELEASE_VERSION + this.GET_APP_ID;
-				WWW www = new WWW(url);
-				this.startTime = Time.time;
-				this.timeOutTime = TIME_OUT_GET_XP;
-				StartCoroutine(this.GetXp(www));
-			}
+			string url = gConstants.SERVER_URL_USER + "get_xp/" + userId + this.GET_RELEASE_VERSION + this.GET_APP_ID;
+			WWW www = new WWW(url);
+			this.startTime = Time.time;
+			this.timeOutTime = TIME_OUT_GET_XP;
+			StartCoroutine(this.GetXp(www));
 		}
     }
 	
@@ -65,15 +63,13 @@ public class cServerController : Singleton<cServerController>
 	
 	public void GetServerState(string userId)
 	{
+		if(cFBStateManager.IsUserLoggedIn())
 		{
-			if(cFBStateManager.IsUserLoggedIn())
-			{
-				string url = gConstants.SERVER_URL_USER + "get_u/" + userId + this.GET_RELEASE_VERSION + this.GET_APP_ID;
-				WWW www = new WWW(url);
-				this.startTime = Time.time;
-				this.timeOutTime = TIME_OUT_GET_STATE;
-				StartCoroutine(this.GetState(www));
-			}
+			string url = gConstants.SERVER_URL_USER + "get_u/" + userId + this.GET_RELEASE_VERSION + this.GET_APP_ID;
+			WWW www = new WWW(url);
+			this.startTime = Time.time;
+			this.timeOutTime = TIME_OUT_GET_STATE;
+			StartCoroutine(this.GetState(www));
 		}
     }
 	
@@ -169,12 +165,12 @@ public class cServerController : Singleton<cServerController>
 	{
         Debug.Log("send bad data error:" + data);
 		WWWForm form = new WWWForm();
-		form.AddField("type", ((int)errorCode));
+		form.AddField("type", (int)errorCode);
 		form.AddField("data", data);
 		form.AddField("platform", gSimulation.platform.ToString());
-		form.AddField("os", SystemInfo.operatingSystem.ToString());
+		form.AddField("os", SystemInfo.operatingSystem);
 		form.AddField("version", gSimulation.releaseVersion);
-		form.AddField("device", SystemInfo.deviceModel.ToString());
+		form.AddField("device", SystemInfo.deviceModel);
 		form.AddField("fb_id", cMasterPrefs.Instance.UserFbId);
 		form.AddField("app_id", "CP_Haunted");
 		this.startTimeErroLog = Time.time;
