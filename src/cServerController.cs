@@ -307,13 +307,13 @@ public class cServerController : Singleton<cServerController>
 	private static void ServerStateIsXml(Dictionary<string, object> data)
 	{
 		string userDataString = data["user_data"].ToString();
-		XmlSerializer state = new XmlSerializer(typeof(mPlayerJson));
+		XmlSerializer serializer = new XmlSerializer(typeof(mPlayerJson));
 		StringReader reader = new StringReader(userDataString);
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.DtdProcessing = DtdProcessing.Prohibit;
 		settings.XmlResolver = null;
 		XmlReader xmlReader = XmlReader.Create(reader, settings);
-		mPlayerJson _stateJson = (mPlayerJson)state.Deserialize(xmlReader);
+		mPlayerJson _stateJson = (mPlayerJson)serializer.Deserialize(xmlReader);
 		
 		if(_stateJson == null || _stateJson.player == null || _stateJson.playerExt == null)
 		{
